@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.Rendering;
 using static UnityEngine.UI.GridLayoutGroup;
 
 public class InitBallMovement : MonoBehaviour

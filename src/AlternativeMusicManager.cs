@@ -1,0 +1,7 @@
+public static class AlternativeMusicManager
+{
+    public static void UnlockAlternativeMusic(string name)
+    {
+        GlobalSave.Current.SetInt("AltMusic/" + name, 1);
+    }
+}

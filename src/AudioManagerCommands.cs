@@ -1,0 +1,10 @@
+public static class AudioManagerCommands
+{
+    public static void StopMusicAllInstantly()
+    {
+        if (AudioManager.Instance)
+        {
+            AudioManager.Instance.StopMusic();
+        }
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ExtrasPanel : MonoBehaviour
+{
+    public static bool FromExtraMenu;
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Present in game locations only.
+/// </summary>
+public class LocationManager : SingletonMB<LocationManager>
+{
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SpringBonnie : MonoBehaviour
+{
+    public SameRoomMusic sameRoomMusic;
+}
