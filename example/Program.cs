@@ -24,11 +24,17 @@ public static class Program
             }
             SceneManager.LoadScene(args[0]);
         }
-        Engine.Frame();
+        // The first frame waits for the first line that is not a seed, so that a seed reaches the scene's start.
+        bool started = false;
         string line;
         while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
         {
             var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length > 0 && words[0] != "seed" && !started)
+            {
+                started = true;
+                Engine.Frame();
+            }
             if (words.Length > 0)
             {
                 RunLine(words);
@@ -117,6 +123,10 @@ public static class Program
         if (go.transform.localPosition != Vector3.zero)
         {
             parts.Add("at " + go.transform.position);
+        }
+        if (go.transform.localScale != Vector3.one)
+        {
+            parts.Add("scale " + go.transform.localScale);
         }
         foreach (var c in go.GetComponents<Component>())
         {

@@ -46,12 +46,11 @@ using UnityEngine;
     }
 
     /// <summary>
-    /// Returns false when the cap is reached. The cooldown flag is set here but is not checked in
-    /// this method.
+    /// Returns false when the cap is reached or during the shoot cooldown.
     /// </summary>
     public bool HandleProjectile()
     {
-        if (ActiveProjectiles.Count >= MaxProjectiles)
+        if (ActiveProjectiles.Count >= MaxProjectiles || _ShootCooldown)
             return false;
 
         ArcadePlayerProjectile _p = _PlayerProjectilePool.Get();
@@ -81,14 +80,14 @@ using UnityEngine;
     {
         for(int i = 0; i < ActiveProjectiles.Count; i++)
         {
-            // Out-of-bounds or expired shots only leave the active list and are not deactivated
-            // here. A shot is only reused by the pool once something else deactivates it.
+            // Out-of-bounds or expired shots are deactivated, so the pool can reuse them.
             if(DespawnMode is DespawnType.Position)
             {
                 // check y coordinates
                 if (ActiveProjectiles[i].transform.position.y > MaxHeight || ActiveProjectiles[i].transform.position.y < MinHeight ||
                 ActiveProjectiles[i].transform.position.x > MaxHorizontal || ActiveProjectiles[i].transform.position.x < MinHorizontal)
                 {
+                    ActiveProjectiles[i].gameObject.SetActive(false);
                     ActiveProjectiles.RemoveAt(i);
                     break;
                 }
@@ -98,6 +97,7 @@ using UnityEngine;
                 // check lifetime
                 if((Time.time - ActiveProjectiles[i].ShootTime) > Lifetime)
                 {
+                    ActiveProjectiles[i].gameObject.SetActive(false);
                     ActiveProjectiles.RemoveAt(i);
                     break;
                 }

@@ -222,9 +222,7 @@ public class MiniGame_SlideyPiecesPuzzle : BaseMinigame
         else
         {
             Debug.LogError("Amount of added sprites is incorrect, make sure it's either 16 or 9");
-            // This only yields one frame and does not stop. Setup continues with whatever grid
-            // size was set before.
-            yield return null;
+            yield break;
         }
 
         for(int i = 0; i < _GridImages.Count; i++)
@@ -267,9 +265,8 @@ public class MiniGame_SlideyPiecesPuzzle : BaseMinigame
 
         int _LastIndex = _GridSize * _GridSize;
 
-        // Only eight values are shuffled, which is enough to fill a 3×3 grid with its blank. With
-        // 16 sprites, cells 9 to 15 receive no tile.
-        int[] start = { 0, 1, 2, 3, 4, 5, 6, 7 };
+        // Every tile index but the blank's is shuffled: 8 for a 3×3 grid, 15 for a 4×4 one.
+        int[] start = Enumerable.Range(0, _LastIndex - 1).ToArray();
 
         // Reshuffles until the inversion count is even. With the blank in its home corner, odd
         // parity cannot be solved.

@@ -67,6 +67,7 @@ namespace UnityEngine
         {
             CurrentState = stateName;
             startTime = Time.time;
+            Debug.Log($"{name} plays {stateName} ({Time.time:0.00}s)");
         }
 
         public void SetTrigger(string trigger) => LastTrigger = trigger;
