@@ -79,6 +79,7 @@ namespace UnityEngine
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         object waiting;
         float resumeAt;
+        int yieldFrame = -1;
         internal bool done;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
@@ -92,7 +93,8 @@ namespace UnityEngine
         /// <summary>Resumes the routine if what it waits for has come; endOfFrame picks the end-of-frame pass.</summary>
         internal void Tick(bool endOfFrame)
         {
-            if (done || endOfFrame != WaitsForEndOfFrame)
+            // As in the engine, a routine that yielded this frame resumes at the next one at the earliest.
+            if (done || endOfFrame != WaitsForEndOfFrame || (!endOfFrame && yieldFrame == Time.frameCount))
             {
                 return;
             }
@@ -132,6 +134,7 @@ namespace UnityEngine
                 {
                     resumeAt = (w.realtime ? Time.unscaledTime : Time.time) + w.seconds;
                 }
+                yieldFrame = Time.frameCount;
                 return;
             }
         }
