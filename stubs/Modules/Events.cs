@@ -10,7 +10,6 @@ namespace UnityEngine.Events
         readonly List<Action> listeners = new List<Action>();
 
         public void AddListener(Action call) => listeners.Add(call);
-        public void RemoveListener(Action call) => listeners.Remove(call);
 
         public void Invoke()
         {
@@ -26,7 +25,6 @@ namespace UnityEngine.Events
         readonly List<Action<T>> listeners = new List<Action<T>>();
 
         public void AddListener(Action<T> call) => listeners.Add(call);
-        public void RemoveListener(Action<T> call) => listeners.Remove(call);
 
         public void Invoke(T arg)
         {

@@ -100,7 +100,7 @@ namespace UnityEngine
             }
             switch (waiting)
             {
-                case WaitForSeconds w when (w.realtime ? Time.unscaledTime : Time.time) < resumeAt:
+                case WaitForSeconds when Time.time < resumeAt:
                 case WaitUntil u when !u.predicate():
                 case Coroutine c when !c.done:
                     return;
@@ -132,7 +132,7 @@ namespace UnityEngine
                 }
                 if (waiting is WaitForSeconds w)
                 {
-                    resumeAt = (w.realtime ? Time.unscaledTime : Time.time) + w.seconds;
+                    resumeAt = Time.time + w.seconds;
                 }
                 yieldFrame = Time.frameCount;
                 return;
@@ -143,19 +143,10 @@ namespace UnityEngine
     public class WaitForSeconds
     {
         internal readonly float seconds;
-        internal bool realtime;
 
         public WaitForSeconds(float seconds)
         {
             this.seconds = seconds;
-        }
-    }
-
-    public class WaitForSecondsRealtime : WaitForSeconds
-    {
-        public WaitForSecondsRealtime(float seconds) : base(seconds)
-        {
-            realtime = true;
         }
     }
 

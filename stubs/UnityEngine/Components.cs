@@ -5,7 +5,7 @@ using System;
 namespace UnityEngine
 {
     public enum ForceMode2D { Force, Impulse }
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force, Impulse }
 
     /// <summary>No gravity or collisions: velocity moves the transform, angular velocity turns it (degrees a second).</summary>
     public class Rigidbody2D : Component, IStepped
@@ -35,9 +35,7 @@ namespace UnityEngine
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
-            bool instant = mode == ForceMode.Impulse || mode == ForceMode.VelocityChange;
-            float perMass = mode == ForceMode.Acceleration || mode == ForceMode.VelocityChange ? 1f : 1f / mass;
-            velocity += force * perMass * (instant ? 1f : Time.fixedDeltaTime);
+            velocity += force / mass * (mode == ForceMode.Impulse ? 1f : Time.fixedDeltaTime);
         }
 
         void IStepped.Step(float dt)
@@ -50,9 +48,6 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         public float normalizedTime;
-        internal string state;
-
-        public bool IsName(string name) => state == name;
     }
 
     /// <summary>Plays named states; a state's normalized time runs from 0 to 1 over stateLength seconds.</summary>
@@ -73,7 +68,7 @@ namespace UnityEngine
         public void SetTrigger(string trigger) => LastTrigger = trigger;
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) =>
-            new AnimatorStateInfo { normalizedTime = (Time.time - startTime) / stateLength, state = CurrentState };
+            new AnimatorStateInfo { normalizedTime = (Time.time - startTime) / stateLength };
     }
 
     public class CanvasGroup : Behaviour

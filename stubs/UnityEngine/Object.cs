@@ -44,8 +44,6 @@ namespace UnityEngine
             }
         }
 
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
-
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             var source = original as GameObject ?? ((Component)(object)original).gameObject;
@@ -64,8 +62,6 @@ namespace UnityEngine
             Engine.Awaken(clone);
             return (T)map[original];
         }
-
-        public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null);
 
         static GameObject CloneTree(GameObject source, Dictionary<object, object> map)
         {

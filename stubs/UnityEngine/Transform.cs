@@ -12,11 +12,7 @@ namespace UnityEngine
         /// <summary>Rotation about z in degrees.</summary>
         [SerializeField] internal float angle;
 
-        public Transform parent
-        {
-            get => parentTransform;
-            set => SetParent(value);
-        }
+        public Transform parent => parentTransform;
 
         public Transform root => parentTransform == null ? this : parentTransform.root;
         public int childCount => children.Count;
