@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime => 0.02f;
@@ -17,7 +16,6 @@ namespace UnityEngine
         internal static void Advance(float seconds)
         {
             unscaledDeltaTime = seconds;
-            unscaledTime += seconds;
             deltaTime = seconds * timeScale;
             time += deltaTime;
             frameCount++;
