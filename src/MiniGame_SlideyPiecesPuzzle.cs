@@ -426,7 +426,7 @@ public class MiniGame_SlideyPiecesPuzzle : BaseMinigame
 
         _GridDictionary[Coords].isEmptyTile = true;
         // After the swap, the cell that was chosen now holds the blank image as its child.
-        _GridDictionary[Coords].tile = _GridDictionary[Coords].tileRoot.GetChild(0).GetRectTransform();
+        _GridDictionary[Coords].tile = _EmptyTile.tile;
 
         _GridDictionary[EmptyCoords].UpdateCoordinates();
         _GridDictionary[Coords].UpdateCoordinates();

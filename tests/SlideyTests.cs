@@ -14,7 +14,11 @@ public class SlideyTests
     public void SolvedPuzzleWinsKeepsTheBestTimeUnlocksTheMusicAndStartsAgain()
     {
         string folder = Play.NewSaveFolder();
-        string output = Play.Run("slidey", folder, new[] { "seed 184", "e", "wait 1" }.Concat(Solve()).Concat(new[] { "wait 6", "dump", "wait 2", "dump" }).ToArray());
+        var moves = Solve();
+        string output = Play.Run("slidey", folder, new[] { "seed 184", "e", "wait 1" }.Concat(moves.Take(9)).Append("dump").Concat(moves.Skip(9))
+            .Concat(new[] { "wait 6", "dump", "wait 2", "dump" }).ToArray());
+        Assert.Contains("(100.00, -100.00, 0.00)\n      Tile, sprite none (clear)\n    GridTile(Clone), at (200.00, -100.00, 0.00)", output);
+        Assert.Contains("(100.00, -200.00, 0.00)\n      Tile, sprite tile3\n      TileSelector\n", output);
         Assert.Contains("Success You Win!", output);
         Assert.Matches(@"WinText, text ""Time Accomplished: 00:00:0\d""", output);
         string global = Play.SaveFile(folder, "global.json");
