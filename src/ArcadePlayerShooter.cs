@@ -60,6 +60,7 @@ using UnityEngine;
         _p.transform.up = _PlayerProjectileStart.transform.up;
         // This is an impulse, so MoveSpeed acts as an initial velocity change, not a continuous
         // speed.
+        _p.Rigid.velocity = Vector2.zero;
         _p.Rigid.AddForce(_PlayerProjectileStart.transform.up * MoveSpeed, ForceMode2D.Impulse);
 
         _p.ShootTime = Time.time;
