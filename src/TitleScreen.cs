@@ -231,9 +231,8 @@ public class TitleScreen : SingletonInputListener<TitleScreen>
         if (ActiveBSplash?.activeSelf ?? false)
             return;
         
-        // On the splash only state events count. After the splash, other event types are no longer
-        // filtered.
-        if (OnSplash && !eventPtr.IsA<StateEvent>())
+        // Only state events on the splash count. After the splash, no event fires OnAnyKey again.
+        if (!OnSplash || !eventPtr.IsA<StateEvent>())
             return;
         
         // The first pressed button, d-pad or key control among the device's controls leaves the
