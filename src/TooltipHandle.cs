@@ -59,7 +59,7 @@ public class TooltipHandle : MonoBehaviour
         OpenTooltip(text);
     }
 
-    public static void OpenTooltip(string text) => OpenTooltip(text, _h.duration);
+    public static void OpenTooltip(string text) => OpenTooltip(text, _h ? _h.duration : 0);
     public static void OpenTooltip(string text, float duration)
     {
 
@@ -93,7 +93,7 @@ public class TooltipHandle : MonoBehaviour
                         _h.State = TooltipMessageState.Opened;
                         // Example: with duration 3, the tooltip opens over 1 s, stays 3 s and
                         // closes over 1 s, so it is idle about 5 s after the call.
-                        LeanTween.delayedCall(duration, () => { CloseTooltip(); }).setIgnoreTimeScale(true);
+                        LeanTween.delayedCall(_h.tooltipRect.gameObject, duration, () => { CloseTooltip(); }).setIgnoreTimeScale(true);
                     });
             }
             else
@@ -109,6 +109,8 @@ public class TooltipHandle : MonoBehaviour
             // Calling this at any state starts closing from the current position.
             _h.State = TooltipMessageState.Closing;
 
+            // Cancels the opening slide and a pending delayed close, so neither acts on a later message.
+            LeanTween.cancel(_h.tooltipRect.gameObject);
             LeanTween.moveLocal(_h.tooltipRect.gameObject, _h.tooltipBase.localPosition, duration)
                 .setEaseInOutCirc()
                 .setIgnoreTimeScale(true)

@@ -104,7 +104,7 @@ public static class LeanTween
         return Add(canvasGroup.gameObject, time, k => canvasGroup.alpha = from + (to - from) * k);
     }
 
-    public static LTDescr delayedCall(float delay, Action action) => Add(null, delay, null).setOnComplete(action);
+    public static LTDescr delayedCall(GameObject gameObject, float delay, Action action) => Add(gameObject, delay, null).setOnComplete(action);
 
     public static void cancel(GameObject gameObject) => tweens.RemoveAll(t => t.target == gameObject);
 }
