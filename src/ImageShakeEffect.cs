@@ -14,10 +14,15 @@ public class ImageShakeEffect : MonoBehaviour
         StartCoroutine(Shake());
     }
 
+    private int runningShakes;
+    private Vector3 originalPosition;
+
     IEnumerator Shake()
     {
-        // Stored so the image can be put back exactly after the random offsets.
-        Vector3 originalPosition = imageRectTransform.anchoredPosition;
+        // Stored by the first of overlapping shakes, so the image can be put back exactly after the
+        // random offsets.
+        if (runningShakes++ == 0)
+            originalPosition = imageRectTransform.anchoredPosition;
 
         float elapsed = 0f;
 
@@ -36,6 +41,7 @@ public class ImageShakeEffect : MonoBehaviour
         }
 
         Debug.Log("Shake finished");
+        runningShakes--;
         imageRectTransform.anchoredPosition = originalPosition;
     }
 }
