@@ -58,9 +58,9 @@ using UnityEngine;
         _p.transform.position = _PlayerProjectileStart.position;
         _p.gameObject.SetActive(true);
         _p.transform.up = _PlayerProjectileStart.transform.up;
+        _p.Rigid.velocity = Vector2.zero;
         // This is an impulse, so MoveSpeed acts as an initial velocity change, not a continuous
         // speed.
-        _p.Rigid.velocity = Vector2.zero;
         _p.Rigid.AddForce(_PlayerProjectileStart.transform.up * MoveSpeed, ForceMode2D.Impulse);
 
         _p.ShootTime = Time.time;
