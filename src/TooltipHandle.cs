@@ -25,8 +25,8 @@ public class TooltipHandle : MonoBehaviour
     /// </summary>
     private enum TooltipMessageState { Idle, Opening, Opened, Closing }
 
-    private static TooltipHandle _h;
-    public static TooltipHandle ActiveHandle => _h;
+    private static TooltipHandle _activeHandle;
+    public static TooltipHandle ActiveHandle => _activeHandle;
 
     [SerializeField] private RectTransform tooltipRect;
     [SerializeField] private RectTransform tooltipBase;
@@ -37,7 +37,7 @@ public class TooltipHandle : MonoBehaviour
 
     [SerializeField] private float duration = 1;
 
-    private void Awake() => _h = this;
+    private void Awake() => _activeHandle = this;
     private void Start()
     {
         State = TooltipMessageState.Idle;
@@ -50,8 +50,8 @@ public class TooltipHandle : MonoBehaviour
     /// </summary>
     public static void SetDuration(float duration)
     {
-        if (_h)
-            _h.duration = duration;
+        if (_activeHandle)
+            _activeHandle.duration = duration;
     }
 
     public static void SetCacheAndOpenTooltip(string text)
@@ -59,19 +59,19 @@ public class TooltipHandle : MonoBehaviour
         OpenTooltip(text);
     }
 
-    public static void OpenTooltip(string text) => OpenTooltip(text, _h ? _h.duration : 0);
+    public static void OpenTooltip(string text) => OpenTooltip(text, _activeHandle ? _activeHandle.duration : 0);
     public static void OpenTooltip(string text, float duration)
     {
 
-        if (_h && _h.tooltipRect && _h.tooltipTarget && _h.tooltipBase)
+        if (_activeHandle && _activeHandle.tooltipRect && _activeHandle.tooltipTarget && _activeHandle.tooltipBase)
         {
             // In any other state the message is queued with its duration. It is shown after the
             // current one closes, first in first out.
-            if (_h.State == TooltipMessageState.Idle)
+            if (_activeHandle.State == TooltipMessageState.Idle)
             {
-                _h.State = TooltipMessageState.Opening;
+                _activeHandle.State = TooltipMessageState.Opening;
 
-                var tmp = _h.tooltipRect.GetComponentInChildren<TMPro.TMP_Text>(true);
+                var tmp = _activeHandle.tooltipRect.GetComponentInChildren<TMPro.TMP_Text>(true);
                 if (tmp != null)
                 {
                     tmp.text = text;
@@ -85,43 +85,43 @@ public class TooltipHandle : MonoBehaviour
 
                 // Any running tween on the rect is cancelled before sliding. Tweens ignore time
                 // scale, so they still move while the game is paused.
-                LeanTween.cancel(_h.tooltipRect.gameObject);
-                LeanTween.moveLocal(_h.tooltipRect.gameObject, _h.tooltipTarget.localPosition, 1)
+                LeanTween.cancel(_activeHandle.tooltipRect.gameObject);
+                LeanTween.moveLocal(_activeHandle.tooltipRect.gameObject, _activeHandle.tooltipTarget.localPosition, 1)
                     .setIgnoreTimeScale(true)
                     .setEaseInOutCirc()
                     .setOnComplete(() => {
-                        _h.State = TooltipMessageState.Opened;
+                        _activeHandle.State = TooltipMessageState.Opened;
                         // Example: with duration 3, the tooltip opens over 1 s, stays 3 s and
                         // closes over 1 s, so it is idle about 5 s after the call.
-                        LeanTween.delayedCall(_h.tooltipRect.gameObject, duration, () => { CloseTooltip(); }).setIgnoreTimeScale(true);
+                        LeanTween.delayedCall(_activeHandle.tooltipRect.gameObject, duration, () => { CloseTooltip(); }).setIgnoreTimeScale(true);
                     });
             }
             else
-                _h.QueuedMessageList.Add(new QueuedMessage(text,duration));
+                _activeHandle.QueuedMessageList.Add(new QueuedMessage(text,duration));
         }
     }
 
     public static void CloseTooltip() => CloseTooltip(1);
     public static void CloseTooltip(float duration)
     {
-        if (_h && _h.tooltipRect && _h.tooltipTarget && _h.tooltipBase)
+        if (_activeHandle && _activeHandle.tooltipRect && _activeHandle.tooltipTarget && _activeHandle.tooltipBase)
         {
             // Calling this at any state starts closing from the current position.
-            _h.State = TooltipMessageState.Closing;
+            _activeHandle.State = TooltipMessageState.Closing;
 
             // Cancels the opening slide and a pending delayed close, so neither acts on a later message.
-            LeanTween.cancel(_h.tooltipRect.gameObject);
-            LeanTween.moveLocal(_h.tooltipRect.gameObject, _h.tooltipBase.localPosition, duration)
+            LeanTween.cancel(_activeHandle.tooltipRect.gameObject);
+            LeanTween.moveLocal(_activeHandle.tooltipRect.gameObject, _activeHandle.tooltipBase.localPosition, duration)
                 .setEaseInOutCirc()
                 .setIgnoreTimeScale(true)
                 .setOnComplete(() => {
-                    _h.State = TooltipMessageState.Idle;
+                    _activeHandle.State = TooltipMessageState.Idle;
                     // The state is Idle before dequeuing, so the next message opens instead of
                     // being queued again.
-                    if (_h.QueuedMessageList.Count > 0)
+                    if (_activeHandle.QueuedMessageList.Count > 0)
                     {
-                        QueuedMessage mess = _h.QueuedMessageList[0];
-                        _h.QueuedMessageList.RemoveAt(0);
+                        QueuedMessage mess = _activeHandle.QueuedMessageList[0];
+                        _activeHandle.QueuedMessageList.RemoveAt(0);
                         OpenTooltip(mess.message, mess.duration);
                     }
                 });
