@@ -53,21 +53,21 @@ using UnityEngine;
         if (ActiveProjectiles.Count >= MaxProjectiles || _ShootCooldown)
             return false;
 
-        ArcadePlayerProjectile _p = _PlayerProjectilePool.Get();
+        ArcadePlayerProjectile projectile = _PlayerProjectilePool.Get();
 
-        _p.transform.position = _PlayerProjectileStart.position;
-        _p.gameObject.SetActive(true);
-        _p.transform.up = _PlayerProjectileStart.transform.up;
-        _p.Rigid.velocity = Vector2.zero;
+        projectile.transform.position = _PlayerProjectileStart.position;
+        projectile.gameObject.SetActive(true);
+        projectile.transform.up = _PlayerProjectileStart.transform.up;
+        projectile.Rigid.velocity = Vector2.zero;
         // This is an impulse, so MoveSpeed acts as an initial velocity change, not a continuous
         // speed.
-        _p.Rigid.AddForce(_PlayerProjectileStart.transform.up * MoveSpeed, ForceMode2D.Impulse);
+        projectile.Rigid.AddForce(_PlayerProjectileStart.transform.up * MoveSpeed, ForceMode2D.Impulse);
 
-        _p.ShootTime = Time.time;
+        projectile.ShootTime = Time.time;
 
         _playerShootSFX.PlayAudio();
 
-        ActiveProjectiles.Add(_p);
+        ActiveProjectiles.Add(projectile);
         _ShootCooldown = true;
         StartCoroutine(CooldownCoroutine(b => _ShootCooldown = b, false, _ShootCooldownDuration));
 
