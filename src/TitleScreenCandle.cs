@@ -11,11 +11,6 @@ public class TitleScreenCandle : MonoBehaviour
 
     void Start()
     {
-        if (animator)
-        {
-            Animator titleAnimator = animator.GetComponent<Animator>();
-        }
-
         animationCoroutine = StartCoroutine(PlayAnimationAtARandomTime());
     }
 
