@@ -310,7 +310,7 @@ public class TableReactionHidingMinigame : MechanicHidingMinigame
             isOutOfTime = true;
 
             // fail state
-            StartCoroutine(Defeat(0f, isSideLeft: false));
+            StartCoroutine(Defeat(0f, chooseSide: false));
         }
     }
 
@@ -444,7 +444,7 @@ public class TableReactionHidingMinigame : MechanicHidingMinigame
             NoBatteryUI.Play("NoBattery");
         }
 
-        StartCoroutine(Defeat(2f, isSideLeft: true));
+        StartCoroutine(Defeat(2f, chooseSide: true));
     }
 
     /// <summary>
@@ -497,7 +497,7 @@ public class TableReactionHidingMinigame : MechanicHidingMinigame
         return SingletonMB<BatterySystem>.Instance == null || SingletonMB<BatterySystem>.Instance.HasBattery;
     }
 
-    IEnumerator Defeat(float delay, bool isSideLeft)
+    IEnumerator Defeat(float delay, bool chooseSide)
     {
         // Set before the delay so that GuarunteedPeek and PeekChance stop starting new peeks at
         // once.
@@ -506,7 +506,7 @@ public class TableReactionHidingMinigame : MechanicHidingMinigame
         yield return new WaitForSeconds(delay);
 
         PeekAnimator.Play("Kill");
-        StartCoroutine(ProcessKill(isSideLeft));
+        StartCoroutine(ProcessKill(chooseSide));
 
         // keep track of who jumpscared the player.
         GameLoader.PartialSaveEvent("RecentlyLostMinigame", "HidingFlashlightFailure");
